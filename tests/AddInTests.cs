@@ -215,6 +215,20 @@ namespace BaxiControlAddin.Tests
         }
 
         [Fact]
+        public void CloseActiveWindow_DisposesTheTerminalAndClosesTheForm()
+        {
+            BaxiCtrl baxi = _addIn.GetGlobalBaxiControl();
+            _addIn.CloseActiveWindow();
+            Assert.False(baxi.IsOpen);
+            Assert.Null(_addIn.GetGlobalBaxiControl());
+
+            DateTime deadline = DateTime.Now.AddSeconds(10);
+            while (!_form.IsDisposed && DateTime.Now < deadline)
+                Application.DoEvents();
+            Assert.True(_form.IsDisposed);
+        }
+
+        [Fact]
         public void AdminPanel_ButtonsDriveTheTerminal()
         {
             Control panel = _addIn.Control.Controls.Find("adminPanel", true)[0];
