@@ -171,6 +171,10 @@ namespace Torlato.BaxiControlAddin
             {
                 OnActivateBTCompanion(sender, e);
             };
+            _baxiControl.OnStdResponse += delegate (object sender, StdRspReceivedArgs e)
+            {
+                OnStdResponse(sender, e);
+            };
             return _panel;
         }
 
@@ -243,12 +247,10 @@ namespace Torlato.BaxiControlAddin
         [ApplicationVisible]
         public void ForceSignature(bool NewForceSignature)
         {
-            // The flag is inverted on the way through: true sends 0 to SetPINBypas and false sends
-            // 1.
             if (NewForceSignature)
-                _baxiControl.SetPINBypas(0);
-            else
                 _baxiControl.SetPINBypas(1);
+            else
+                _baxiControl.SetPINBypas(0);
         }
 
         /// <summary>

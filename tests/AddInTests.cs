@@ -25,6 +25,7 @@ namespace BaxiControlAddin.Tests
         private readonly List<LastLocalModePropertiess> _localMode = new List<LastLocalModePropertiess>();
         private readonly List<string> _printed = new List<string>();
         private readonly List<TLDReceivedProperties> _tld = new List<TLDReceivedProperties>();
+        private readonly List<string> _stdResponses = new List<string>();
 
         public AddInTests()
         {
@@ -38,6 +39,7 @@ namespace BaxiControlAddin.Tests
             _addIn.OnNotifyOnLocalMode += (s, e) => _localMode.Add(e.LastLocalModePropertiess);
             _addIn.OnNotifyOnPrintData += (s, e) => _printed.Add(e.PrintTextProperties.PrintText);
             _addIn.OnTlDReceived += (s, e) => _tld.Add(((TLDReceivedArgs)e).TLDReceivedProperties);
+            _addIn.OnStdResponse += (s, e) => _stdResponses.Add(e.StdRspReceivedProperties.Response);
             _form.Controls.Add(_addIn.Control);
             _form.Show();
         }
@@ -150,6 +152,17 @@ namespace BaxiControlAddin.Tests
         }
 
         [Fact]
+        public void ForceSignature_SetsTheVerificationMethod()
+        {
+            _addIn.ForceSignature(true);
+            _addIn.TransferAmount(30, 100, "SO-10", "");
+            _addIn.ForceSignature(false);
+            _addIn.TransferAmount(30, 100, "SO-11", "");
+            Assert.Equal(new[] { BaxiCtrl.VerificationSignature, BaxiCtrl.VerificationPin }, _financial.Select(f => f.VerificationMethod));
+            Assert.Contains("Verification: SIGNATURE", _printed[0]);
+        }
+
+        [Fact]
         public void Versions_ComeFromTheLibraryAndTheTerminal()
         {
             Assert.Equal(typeof(BaxiCtrl).Assembly.GetName().Version.ToString(), _addIn.GetBaxiVersion());
@@ -236,6 +249,8 @@ namespace BaxiControlAddin.Tests
             _addIn.SetShowAdminPanel(true);
             Assert.True(panel.Visible);
 
+            Click("cancelButton");
+            Assert.Equal("CANCEL: no operation in progress", _stdResponses.Single());
             Click("sendButton");
             Assert.Equal("No offline transaction has been received from the terminal.", Status);
             Click("reconcileButton");
