@@ -70,6 +70,21 @@ namespace BaxiControlAddin.Tests
             Assert.Equal("Terminal ready", Status);
         }
 
+        [Fact]
+        public void Loading_TakesTheGlobalTerminalWhenThereIsOne()
+        {
+            Torlato.BaxiControlAddin.BaxiControlAddin second = new Torlato.BaxiControlAddin.BaxiControlAddin();
+            using (Form form = new Form())
+            {
+                form.Controls.Add(second.Control);
+                form.Show();
+                Assert.Same(_addIn.GetGlobalBaxiControl(), second.GetGlobalBaxiControl());
+                Assert.Equal(1, second.TransferAmount(30, 100, "SO-12", ""));
+            }
+            Assert.Single(_ready);
+            Assert.Equal(100, _financial.Single().TotalAmount);
+        }
+
         [Theory]
         [InlineData(30, "PURCHASE")]
         [InlineData(31, "RETURN OF GOODS")]
