@@ -41,8 +41,7 @@ namespace Torlato.BaxiControlAddin
         private readonly string _lastResult;
 
         /// <summary>
-        /// The document number and amount are stored here but have no getters, so subscribers
-        /// cannot read them.
+        /// The document number and amount the instance was created for.
         /// </summary>
         private readonly string _currentDocumentNo;
         private readonly int _currentdecimalAmount;
@@ -73,6 +72,18 @@ namespace Torlato.BaxiControlAddin
         /// /// </summary>
         /// <value>The last result.</value>
         public string LastResult => _lastResult;
+
+        /// <summary>
+        /// Gets the current document no.
+        /// </summary>
+        /// <value>The current document no.</value>
+        public string CurrentDocumentNo => _currentDocumentNo;
+
+        /// <summary>
+        /// Gets the current decimal amount.
+        /// </summary>
+        /// <value>The current decimal amount.</value>
+        public int CurrentDecimalAmount => _currentdecimalAmount;
     }
 
     /// <summary>
