@@ -267,47 +267,40 @@ namespace Torlato.BaxiControlAddin
             // Type codes are 30 purchase, 31 return, 32 void and 40 offline purchase. An unknown
             // code returns 0, and so does a failed call after its message box, so callers cannot
             // tell those cases apart from the return value alone.
-            int result;
             switch (Type)
             {
                 //Purchase
                 case 30:
                     try
                     {
-                        result = _baxiControl.CreatePurchase(Amount, DocumentNumber);
-                        return result;
+                        return _baxiControl.CreatePurchase(Amount, DocumentNumber);
                     }
                     catch (Exception ex)
                     {
                         MessageBox.Show(ex.Message);
-                        result = 0;
-                        return result;
+                        return 0;
                     }
                 //Return
                 case 31:
                     try
                     {
-                        result = _baxiControl.CreateReturnGoods(Amount, DocumentNumber);
-                        return result;
+                        return _baxiControl.CreateReturnGoods(Amount, DocumentNumber);
                     }
                     catch (Exception ex)
                     {
                         MessageBox.Show(ex.Message);
-                        result = 0;
-                        return result;
+                        return 0;
                     }
                 //Void
                 case 32:
                     try
                     {
-                        result = _baxiControl.CreateReversePurchase(Amount, DocumentNumber);
-                        return result;
+                        return _baxiControl.CreateReversePurchase(Amount, DocumentNumber);
                     }
                     catch (Exception ex)
                     {
                         MessageBox.Show(ex.Message);
-                        result = 0;
-                        return result;
+                        return 0;
                     }
                 //Offline Purchase
                 case 40:
@@ -315,20 +308,16 @@ namespace Torlato.BaxiControlAddin
                     {
                         // AuthCode is passed on only for offline purchases and is ignored by every
                         // other type.
-                        result = _baxiControl.CreateOfflinePurchase(Amount, DocumentNumber, AuthCode);
-                        return result;
+                        return _baxiControl.CreateOfflinePurchase(Amount, DocumentNumber, AuthCode);
                     }
                     catch (Exception ex)
                     {
                         MessageBox.Show(ex.Message);
-                        result = 0;
-                        return result;
+                        return 0;
                     }
                 default:
-                    result = 0;
-                    break;
+                    return 0;
             }
-            return result;
         }
 
         /// <summary>
